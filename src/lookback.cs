@@ -44,13 +44,13 @@ public class lookback : MonoBehaviour {
             Quaternion newRotation = Quaternion.Euler(0, currenty, 0);
 
             Vector3 offsetVector = currentRotation * Vector3.forward;
-            Vector3 minimapOffsetVector = newRotation * Vector3.forward;
+            Vector3 newOffsetVector = newRotation * Vector3.forward;
 
             // Atan2 of the forward vector gives each heading in -180..180 degrees.
             float offsetRotation = Mathf.Atan2(offsetVector.x, offsetVector.z) * Mathf.Rad2Deg;
-            float minimapRotation = Mathf.Atan2(minimapOffsetVector.x, minimapOffsetVector.z) * Mathf.Rad2Deg;
+            float newOffsetRotation = Mathf.Atan2(newOffsetVector.x, newOffsetVector.z) * Mathf.Rad2Deg;
             // Signed shortest turn, e.g. from 350 to 20 is +30, not -330.
-            float finalOffsetRotation = Mathf.DeltaAngle(offsetRotation, minimapRotation);
+            float finalOffsetRotation = Mathf.DeltaAngle(offsetRotation, newOffsetRotation);
 
             Debug.Log("y was " + y + " - currenty " + currenty + " = " + finalOffsetRotation);
 
