@@ -10,7 +10,7 @@ public class autoturn1 : MonoBehaviour {
     float targetTime = 1;
     float targety;
     float tm;
-    Quaternion bod;
+    Quaternion startRotation;
     public Transform root;
 	// Update is called once per frame
 	void Update () {
@@ -21,7 +21,7 @@ public class autoturn1 : MonoBehaviour {
         if (set) {
             Quaternion rot = Quaternion.Euler(0, targety, 0);
             // Blends from the pose at press time; Lerp clamps the fraction at 1.
-            body.rotation = Quaternion.Lerp(bod, rot, tm / targetTime);
+            body.rotation = Quaternion.Lerp(startRotation, rot, tm / targetTime);
             tm += Time.deltaTime;
             if (tm >= targetTime) {
                 set = false;
@@ -66,7 +66,7 @@ public class autoturn1 : MonoBehaviour {
         targety = finaly;
         set = true;
         tm = 0;
-        bod = body.rotation;
+        startRotation = body.rotation;
         yield return null;
     }
 }
